@@ -470,7 +470,7 @@ public class ScreenController : MonoBehaviour {
 
 
     /// <summary>
-    /// The closeButton argument is not used here, and the No button is always shown.
+    /// Shows the Yes, No, Close and advert buttons as the arguments say.
     /// </summary>
     public void showBox(string text, bool yesButton, bool noButton, bool closeButton, bool advButton = false) {
         boxWindow.SetActive(true);
@@ -492,7 +492,8 @@ public class ScreenController : MonoBehaviour {
         }
 
 
-        windowNoButton.SetActive(true);
+        windowNoButton.SetActive(noButton);
+        windowCloseButton.SetActive(closeButton);
 
 
         windowText.text = text;
@@ -850,12 +851,14 @@ public class ScreenController : MonoBehaviour {
             PlayerPrefs.SetInt("start", 1);
         }
 
-        // When ads are enabled and an advert is ready, it is shown instead of resetting here; the
-        // reset and return to the start screen are then not performed in this method.
+        // When ads are enabled and an advert is ready, it is shown before the reset and the return
+        // to the start screen.
         if (MainController.adMob.isEnabled) {  
             
             if (Dordevel.DordevelAds.isAdReady) {
                 Dordevel.DordevelAds.ShowAd();
+                GetComponent<MainController>().Reset();
+                showScreen(Enums.ScreenState.StartScreen);
             }
             else {
                 GetComponent<MainController>().Reset();
