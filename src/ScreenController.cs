@@ -715,6 +715,7 @@ public class ScreenController : MonoBehaviour {
                         GetComponent<MainController>().currentPrefs.wagonSV--;
                         break;
                 }
+                GetComponent<MainController>().saveTrainPrefs();
                 // The sale price is read from Buyer.addMoney, which must be set by whoever opened
                 // the SellWagon box; the new balance is then offered to every money mission.
                 int moneys = PlayerPrefs.GetInt("allmoney");

@@ -55,6 +55,7 @@ public class BuyerTests : GameTest {
         PlayerPrefs.SetInt("allmoney", 4800);
         run("press sell1", "showBuy", "showBoxYes");
         Assert.Equal(3, main.currentPrefs.wagonReserve);
+        Assert.Equal(3, PlayerPrefs.GetInt("wagonReserve", 4));
         Assert.Equal(4800 + Buyer.addMoney, money);
         // the balance reaches the first money mission
         Assert.True(screen.missionComplete.activeSelf);
