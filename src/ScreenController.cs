@@ -36,7 +36,7 @@ public class ScreenController : MonoBehaviour {
     GameObject categoryLayout, engineLayout, stopLayout, brakeLayout, wagonLayout;
     [HideInInspector]
     public GameObject wagonLayoutScroll;
-    public IEnumerator WazzStartAdCor;
+    public IEnumerator WaitStartAdCor;
 
     // Use this for initialization
 
@@ -79,8 +79,8 @@ public class ScreenController : MonoBehaviour {
         setText();
         showScreen(Enums.ScreenState.StartScreen);
 
-        WazzStartAdCor = WazzStartAd(1);
-        StartCoroutine(WazzStartAdCor);
+        WaitStartAdCor = WaitStartAd(1);
+        StartCoroutine(WaitStartAdCor);
     }
 
         //сброс параметров при старте игры
@@ -279,8 +279,8 @@ public class ScreenController : MonoBehaviour {
 
         // Any screen change cancels the pending launch advert so it cannot appear over a screen
         // the player has already opened.
-        if (WazzStartAdCor != null) {
-            StopCoroutine(WazzStartAdCor);
+        if (WaitStartAdCor != null) {
+            StopCoroutine(WaitStartAdCor);
         }
         
         switch (currentScreen) {
@@ -397,8 +397,8 @@ public class ScreenController : MonoBehaviour {
     }
 
     public void Adv () {
-        if (WazzStartAdCor != null) {
-            StopCoroutine(WazzStartAdCor);
+        if (WaitStartAdCor != null) {
+            StopCoroutine(WaitStartAdCor);
         }
         Dordevel.DordevelAds.RunButtonAction();
     }
@@ -795,8 +795,8 @@ public class ScreenController : MonoBehaviour {
 
     public void StartSocial (string sc) {
 
-        if (WazzStartAdCor != null) {
-            StopCoroutine(WazzStartAdCor);
+        if (WaitStartAdCor != null) {
+            StopCoroutine(WaitStartAdCor);
         }
 
         switch (sc) {
@@ -879,24 +879,24 @@ public class ScreenController : MonoBehaviour {
     /// <summary>
     /// Polls every half second until an advert is ready, then shows it once if ads are enabled.
     /// showScreen, Adv and StartSocial stop this chain by stopping the coroutine stored in
-    /// WazzStartAdCor.
+    /// WaitStartAdCor.
     /// </summary>
-    public IEnumerator WazzStartAd(float time) {
+    public IEnumerator WaitStartAd(float time) {
         yield return new WaitForSeconds(time);
         if (Dordevel.DordevelAds.isAdReady) {
             if (MainController.adMob.isEnabled) {
                 Dordevel.DordevelAds.ShowAd();
             }
 
-            if (WazzStartAdCor != null) {
-                StopCoroutine(WazzStartAdCor);
+            if (WaitStartAdCor != null) {
+                StopCoroutine(WaitStartAdCor);
             }
         }
         else {
-            // Each retry replaces WazzStartAdCor so that StopCoroutine elsewhere always targets
+            // Each retry replaces WaitStartAdCor so that StopCoroutine elsewhere always targets
             // the latest pending wait.
-            WazzStartAdCor = WazzStartAd(0.5f);
-            StartCoroutine(WazzStartAdCor);
+            WaitStartAdCor = WaitStartAd(0.5f);
+            StartCoroutine(WaitStartAdCor);
         }
     }
 
