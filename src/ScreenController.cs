@@ -637,8 +637,8 @@ public class ScreenController : MonoBehaviour {
 
                         GetComponent<MainController>().saveTrainPrefs();
                         //added wagons achv
-                        int aaa = GetComponent<MainController>().currentPrefs.wagonReserve + GetComponent<MainController>().currentPrefs.wagonCoupe + GetComponent<MainController>().currentPrefs.wagonSV - 4;
-                        GetComponent<MissionController>().startMission(15, aaa);
+                        int addedWagons = GetComponent<MainController>().currentPrefs.wagonReserve + GetComponent<MainController>().currentPrefs.wagonCoupe + GetComponent<MainController>().currentPrefs.wagonSV - 4;
+                        GetComponent<MissionController>().startMission(15, addedWagons);
 
                         //music
                         if (!GetComponent<MainController>().moneyS.isPlaying)
