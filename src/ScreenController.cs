@@ -451,8 +451,7 @@ public class ScreenController : MonoBehaviour {
             SFun.SaveTextureToFile(tex, filename);
 
             //Показать сообщение
-            string tttext = LanguageController.saveS[LanguageController.langNum];
-            GetComponent<AndroidExtras>().showToast(tttext);
+            GetComponent<AndroidExtras>().showToast(LanguageController.saveS[LanguageController.langNum]);
         }
         else {
             string sharetext = LanguageController.shareS[LanguageController.langNum] + " " + url;
