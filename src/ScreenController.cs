@@ -995,7 +995,7 @@ public class ScreenController : MonoBehaviour {
 
                     GetComponent<TutorialController>().showTutor(10, TutorialController.tutorText[9], "rootgame", "mission_text");
                     GetComponent<TutorialController>().showTutor(10, TutorialController.tutorText[9], "rootgame", "mission_text_current");
-                    GetComponent<ScreenController>().tutorialMenu.GetComponent<Button>().enabled = true;
+                    tutorialMenu.GetComponent<Button>().enabled = true;
                 }
                 break;
         }
